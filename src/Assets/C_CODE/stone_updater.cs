@@ -11,6 +11,10 @@ public class stone_updater : MonoBehaviour {
 
     public const float STONE_START_Y = -18.3f;
 
+    //first stone of an end, when red or yellow starts
+    public const int RED_STONE = 10;
+    public const int YELLOW_STONE = 11;
+
 
 
     //constants of physics 

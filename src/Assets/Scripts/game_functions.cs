@@ -129,14 +129,14 @@ public class game_functions : MonoBehaviour {
 				if (camera.mouse_on_gui_button (question_quit_button)) {
 					sounds.play_sound(AUDIO.S_CLICK);
 					GAME_STATE.quit_game_question = false;
-					screen_fadeout_script.fadeout(screen_fadeout_script.FADING_TO_PREGAME_MENU);
+					screen_fadeout_script.fadeout(screen_fadeout_script.FROM_GAME_TO_MENU);
 					CONTROLS.mouse_set_taken(0);
 				}
 	
 			if (camera.mouse_on_gui_button (round_over_button)) {
 				sounds.play_sound(AUDIO.S_CLICK);
 				GAME_STATE.quit_game_question = false;
-				screen_fadeout_script.fadeout(screen_fadeout_script.FADING_TO_GAME);
+				screen_fadeout_script.fadeout(screen_fadeout_script.ROUND_OVER);
 				CONTROLS.mouse_set_taken(0);
 			}
 	
@@ -158,7 +158,7 @@ public class game_functions : MonoBehaviour {
 			
 			if (GAME_STATE.quit_game_question) {
 				GAME_STATE.quit_game_question = false;
-				screen_fadeout_script.fadeout(screen_fadeout_script.FADING_TO_PREGAME_MENU);
+				screen_fadeout_script.fadeout(screen_fadeout_script.FROM_GAME_TO_MENU);
 				CONTROLS.mouse_set_taken(0);
 			}
 

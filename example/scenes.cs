@@ -13,7 +13,7 @@ public static class scenes {
 		Player.scenes["game_scene"] = game_scene;
 	}
 
-	static GameObject make (string name, GameObject parent, float x, float y, float width, float height) {
+	static GameObject make (string name, GameObject parent, float x = 0f, float y = 0f, float width = 1f, float height = 1f) {
 		GameObject g = new GameObject (name);
 		g.layer = GUI;
 		if (parent)
@@ -21,10 +21,6 @@ public static class scenes {
 		g.transform.position = new Vector3 (x, y, 0f);
 		g.transform.localScale = new Vector3 (width, height, 1f);
 		return g;
-	}
-
-	static GameObject make (string name, GameObject parent) {
-		return make (name, parent, 0f, 0f, 1f, 1f);
 	}
 
 	static TextMesh text (string name, GameObject parent, string shown) {
@@ -66,16 +62,12 @@ public static class scenes {
 		fadeout.AddComponent<screen_fadeout_script> ();
 	}
 
-	static GameObject menu_button (string name, float width, float height, GameObject parent) {
+	static GameObject menu_button (string name, float width, float height, GameObject parent = null) {
 		GameObject button = make (name, parent, 0f, 0f, width, height);
 		make ("highlight_1", button);
 		make ("highlight_2", button);
 		button.AddComponent<menu_hud_button_script> ();
 		return button;
-	}
-
-	static GameObject menu_button (string name, float width, float height) {
-		return menu_button (name, width, height, null);
 	}
 
 	static void picture_changer (string name, string pictures, int count, GameObject panel) {
@@ -136,9 +128,9 @@ public static class scenes {
 		make ("menu1_smartpath_check", menu_button ("menu1_smartpath", 0.55f, 0.55f));
 
 		// instructions, credits and registration
-		text ("menu2_instructions", menu_button ("menu2_background", 16f, 10f), "Swipe the stone up the ice");
-		text ("menu3_credits", menu_button ("menu3_background", 16f, 10f), "galsaRo Curling");
-		text ("menu4_question", menu_button ("menu4_background", 16f, 10f), "Register the full game?");
+		menu_button ("menu2_background", 16f, 10f);
+		menu_button ("menu3_background", 16f, 10f);
+		menu_button ("menu4_background", 16f, 10f);
 		menu_button ("menu4_register", 2f, 0.8f);
 		menu_button ("menu4_cancel", 2f, 0.8f);
 
@@ -179,6 +171,7 @@ public static class scenes {
 		game_functions.AddComponent<stone_updater> ().stone_prefab = Player.prefab (stone ("stone"));
 		game_functions.AddComponent<game_functions> ();
 		game_functions.AddComponent<bot> ();
+		game_functions.AddComponent<stone_math> ();
 
 		GameObject main_camera = new GameObject ("Main Camera");
 		main_camera.AddComponent<Camera> ();

@@ -117,12 +117,17 @@ public class jobs_tests {
 	[Fact]
 	public void human_throw_by_swipe () {
 		game.start_match (0, 0, 0);
+		GAME_STATE.options_smartpath = true;
 		int thrown = stone_updater.get_stone_to_throw ();
 		player_host.drag (0.3f, -4.4f, 0.1f, -1f, 0.3f);
 		Assert.True (game.wait_for (GAME_STATE.PHYSICS, 0.1f));
 		player_host.wait (1);
 		Assert.True (game.stone (thrown).y > -14);
 		Assert.True (game.stone (thrown).x < -0.01f);
+		// the predicted path, drawn up the ice
+		Vector3[] path = GameObject.Find ("swipe_visualization").GetComponent<LineRenderer> ().positions;
+		Assert.Equal (stone_updater.STONE_START_Y, path[0].y);
+		Assert.True (path[99].y > -5);
 	}
 
 	[Fact]
@@ -137,6 +142,7 @@ public class jobs_tests {
 
 	[Fact]
 	public void bot_throw () {
+		int exceptions = Player.exceptions;
 		for (int b = 1; b <= GAME_STATE.BOT_MAX; b++) {
 			game.start_match (b, b, 0);
 			Assert.True (bot.making_move);
@@ -146,6 +152,7 @@ public class jobs_tests {
 			Assert.True (GameObject.Find ("bot_arrow").transform.localScale.y > 0);
 			Assert.True (game.wait_for (GAME_STATE.PHYSICS, 3), "bot " + b + " throws");
 		}
+		Assert.Equal (exceptions, Player.exceptions);
 	}
 
 	[Fact]

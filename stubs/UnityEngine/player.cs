@@ -61,8 +61,9 @@ namespace UnityEngine {
 
 		// a prefab: made outside the scene, only copied into it
 		public static GameObject prefab (GameObject g) {
-			remove (g);
-			g.destroyed = false;
+			objects.Remove (g);
+			foreach (Transform child in g.transform.children)
+				prefab (child.gameObject);
 			return g;
 		}
 

@@ -468,7 +468,7 @@ public class stone_updater : MonoBehaviour {
 
                         stone_math.circle_and_circle_collision(x[i], y[i], x[j], y[j], ref speed_x[i], ref speed_y[i], ref speed_x[j], ref speed_y[j], ref rotation[i], ref rotation[j], STONE_RADIUS);
 
-                        double volume = (speed_x[i]+speed_y[i]+speed_x[j]+speed_y[i]) * 13;
+                        double volume = (speed_x[i]+speed_y[i]+speed_x[j]+speed_y[j]) * 13;
                         audio.play_stone_click(volume);
                         
                     }

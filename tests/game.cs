@@ -38,7 +38,6 @@ public static class game {
 		Application.quit = false;
 		Input.mouse_button[0] = false;
 		Input.escape = false;
-		android_in_app_purchase.store_answers_paid (false);
 		player_host.start ();
 		player_host.wait (1);
 	}

@@ -32,8 +32,8 @@ public static class player_host {
 
 	public static void click (string name) {
 		GameObject target = GameObject.Find (name);
-		if (!target) {
-			Console.WriteLine ("no object " + name);
+		if (!target || !on_screen (target)) {
+			Console.WriteLine ("no object " + name + (target ? " on screen" : ""));
 			return;
 		}
 		mouse_to (target.transform.position.x, target.transform.position.y);

@@ -162,7 +162,7 @@ public static class scenes {
 		for (int n = 0; n < 6; n++) {
 			TextMesh sign = text (name + n, null, "");
 			sign.gameObject.layer = 0;
-			text (name + n + "_shadow", sign.gameObject, "").gameObject.AddComponent<distance_sign_shadow_script> ();
+			text (name + n + "_shadow", sign.gameObject, "").gameObject.AddComponent<distance_sign_shadow_script> ().gameObject.layer = sign.gameObject.layer;
 		}
 	}
 

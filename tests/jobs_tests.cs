@@ -235,6 +235,8 @@ public class jobs_tests {
 		GAME_STATE.score_yellow = 1;
 		game.last_throw_with (0, 0.5);
 		Assert.True (game.wait_for (GAME_STATE.SHOW_SCORE, 20));
+		// the round-over screen slides in
+		player_host.wait (0.3f);
 		player_host.click ("round_over_screen");
 		player_host.wait (1);
 		Assert.Equal (5, game.menu.submenu);

@@ -91,6 +91,8 @@ public class rules_tests {
 		GAME_STATE.options_rounds = 2;
 		game.last_throw_with (0, 0.5);
 		Assert.True (game.wait_for (GAME_STATE.SHOW_SCORE, 20));
+		// the round-over screen slides in
+		player_host.wait (0.3f);
 		player_host.click ("round_over_screen");
 		Assert.Equal (1, GAME_STATE.round);
 		player_host.wait (0.5f);

@@ -124,8 +124,13 @@ public static class player_host {
 		string line;
 		while (!Application.quit && (line = Console.ReadLine ()) != null) {
 			string[] words = line.Split ((char[])null, StringSplitOptions.RemoveEmptyEntries);
-			if (words.Length > 0 && !words[0].StartsWith ("#"))
-				command (words);
+			if (words.Length > 0 && !words[0].StartsWith ("#")) {
+				try {
+					command (words);
+				} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) {
+					Console.WriteLine ("missing or wrong argument: " + line.Trim ());
+				}
+			}
 		}
 		Console.WriteLine (Application.quit ? "stopped: the game quit" : "stopped: end of input");
 	}

@@ -153,6 +153,18 @@ public class jobs_tests {
 			Assert.True (game.wait_for (GAME_STATE.PHYSICS, 3), "bot " + b + " throws");
 		}
 		Assert.Equal (exceptions, Player.exceptions);
+		// the arrow settles back to its rest shape while no bot thinks
+		player_host.wait (1);
+		Assert.Equal (0.1f, GameObject.Find ("bot_arrow").transform.localScale.y, 3);
+
+		// the bots that weigh their throws start from their first throw's worth
+		foreach (int b in new int[] { 5, 7, 10 }) {
+			bot.making_move = false;
+			bot.move_ready = false;
+			bot.make_move (b);
+			player_host.frames (1);
+			Assert.NotEqual (-999999.0, typeof (bot).GetField ("best_evaluation", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue (null));
+		}
 	}
 
 	[Fact]
@@ -225,6 +237,28 @@ public class jobs_tests {
 		player_host.wait (1);
 		Assert.True (GAME_STATE.state (GAME_STATE.GAME_MENU));
 		Assert.Equal (0, game.menu.submenu);
+
+		// Escape on the question quits too, and the question closes
+		game.start_match (0, 0, 0);
+		player_host.back ();
+		player_host.back ();
+		Assert.False (GAME_STATE.quit_game_question);
+		player_host.wait (1);
+		Assert.True (GAME_STATE.state (GAME_STATE.GAME_MENU));
+
+		// a quit button that is not yet there at the match's start is found later
+		game.setup ();
+		player_host.click ("menu1_play");
+		while (!GameObject.Find ("_game_functions"))
+			player_host.frames (1);
+		GameObject quit_button = GameObject.Find ("quit_button");
+		quit_button.SetActive (false);
+		player_host.frames (1);
+		quit_button.SetActive (true);
+		Assert.True (game.wait_for (GAME_STATE.STARTSWIPE, 5));
+		player_host.wait (0.3f);
+		player_host.click ("quit_button");
+		Assert.True (GAME_STATE.quit_game_question);
 	}
 
 	[Fact]

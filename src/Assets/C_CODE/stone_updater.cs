@@ -468,7 +468,7 @@ public class stone_updater : MonoBehaviour {
 
                         stone_math.circle_and_circle_collision(x[i], y[i], x[j], y[j], ref speed_x[i], ref speed_y[i], ref speed_x[j], ref speed_y[j], ref rotation[i], ref rotation[j], STONE_RADIUS);
 
-                        double volume = (speed_x[i]+speed_y[i]+speed_x[j]+speed_y[j]) * 13;
+                        double volume = (System.Math.Abs(speed_x[i])+System.Math.Abs(speed_y[i])+System.Math.Abs(speed_x[j])+System.Math.Abs(speed_y[j])) * 13;
                         audio.play_stone_click(volume);
                         
                     }
@@ -1056,6 +1056,12 @@ public class stone_updater : MonoBehaviour {
                 in_the_game2[i] = false;
             }
             if (x2[i] > 2.3)
+            {
+                speed_x2[i] = 0;
+                speed_y2[i] = 0;
+                in_the_game2[i] = false;
+            }
+            if (y2[i] > 4 || y2[i] < -20)
             {
                 speed_x2[i] = 0;
                 speed_y2[i] = 0;

@@ -316,7 +316,7 @@ public class bot : MonoBehaviour {
 					result_speed_y = move_speed_y[0]+RND (-0.02,+0.02);
 					result_rotation = move_rotation[0]+ RND (-0.05,+0.05);
 					stones.simulate_throw(result_speed_x,result_speed_y,result_rotation);
-					double t_evaluation = evaluate()+RND(-200,+200);
+					best_evaluation = evaluate()+RND(-200,+200);
 				}
 				int move_step = iteration/20;
 				if (((iteration % 20)==10)&&(move_step >= 1)&&(move_step <= 4)) {
@@ -355,7 +355,7 @@ public class bot : MonoBehaviour {
 						// find the first stone that is close to the center of the house, amongst visible opponent stones
 						int c = 0;	
 						for (int i=1;i<nop;i++) {
-							if ((System.Math.Abs(stones.opponent_y(i)) < 2.0)&&(stones.opponent_y(i)<stones.opponent_y(c)))
+							if ((System.Math.Abs(stones.opponent_y(i)) < 2.0)&&((System.Math.Abs(stones.opponent_y(c)) >= 2.0)||(stones.opponent_y(i)<stones.opponent_y(c))))
 								c = i;
 						}
 						
@@ -368,7 +368,7 @@ public class bot : MonoBehaviour {
 					else
 					{
 						// don't throw to the center if there are no opponent stones on the ice yet, throw somewhere to guard the center
-						int k = UnityEngine.Random.Range(0,2);
+						int k = UnityEngine.Random.Range(0,3);
 						switch (k) {
 							case 0:
 								result_speed_x = 0;
@@ -406,7 +406,7 @@ public class bot : MonoBehaviour {
 					result_speed_y = move_speed_y[0]+RND (+0.02,+0.05);
 					result_rotation = move_rotation[0]+ RND (-0.05,+0.05);
 					stones.simulate_throw(result_speed_x,result_speed_y,result_rotation);
-					double t_evaluation = evaluate()+RND(-400,+400);
+					best_evaluation = evaluate()+RND(-400,+400);
 				}
 				int move_step = iteration/12;
 				if ((iteration % 12)==10) {
@@ -493,7 +493,7 @@ public class bot : MonoBehaviour {
 					result_speed_y = RND (+0.07,+0.2);
 					result_rotation = RND (-0.16,+0.16);
 					stones.simulate_throw(result_speed_x,result_speed_y,result_rotation);
-					double first_evaluation = evaluate()+RND(-100,100);
+					best_evaluation = evaluate()+RND(-100,100);
 				}
 				if ((iteration % 10)== 5) {
 					for (int k=0;k < 5;k++) {

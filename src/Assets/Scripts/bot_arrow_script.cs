@@ -51,14 +51,15 @@ public class bot_arrow_script : MonoBehaviour {
 			target_z = 0f;
 			speed_y = 0f;
 			speed_z = 0f;
+			r = 0f;
 		} else {
 			target_y = (float)bot.result_speed_y * 3f;
 			target_z = (float)bot.result_speed_x * -600f;
 			r = (float)bot.result_rotation;
-
-			y = 0.9f * y + 0.1f * target_y;
-			z = 0.9f * z + 0.1f * target_z;
 		}
+
+		y = 0.9f * y + 0.1f * target_y;
+		z = 0.9f * z + 0.1f * target_z;
 		
 	}
 }

@@ -36,23 +36,23 @@ public class game_functions : MonoBehaviour {
 	}
 	
 	void find_quit_button () {
-		quit_button = GameObject.Find("quit_button").transform;
+		quit_button = GameObject.Find("quit_button")?.transform;
 	}
 
 	void find_question_quit_button () {
-		question_quit_button = GameObject.Find("question_quit_button").transform;
+		question_quit_button = GameObject.Find("question_quit_button")?.transform;
 	}
 
 	void find_question_back_button () {
-		question_back_button = GameObject.Find("question_back_button").transform;
+		question_back_button = GameObject.Find("question_back_button")?.transform;
 	}
 	
 	void find_round_over_button () {
-		round_over_button = GameObject.Find("round_over_screen").transform;
+		round_over_button = GameObject.Find("round_over_screen")?.transform;
 	}
 	
 	void find_camera () {
-		camera = GameObject.Find("Main Camera").GetComponent<game_camera_script>();
+		camera = GameObject.Find("Main Camera")?.GetComponent<game_camera_script>();
 	}
 
 	void find_hudtext_end () {
@@ -68,19 +68,19 @@ public class game_functions : MonoBehaviour {
 	}
 	
 	void find_game_music_button () {
-		game_music_button = GameObject.Find("game_music_button").transform;
+		game_music_button = GameObject.Find("game_music_button")?.transform;
 	}
 
 	void find_game_sound_button () {
-		game_sound_button = GameObject.Find("game_sound_button").transform;
+		game_sound_button = GameObject.Find("game_sound_button")?.transform;
 	}
 
 	void find_game_music_off () {
-		game_music_off = GameObject.Find("game_music_off").transform;
+		game_music_off = GameObject.Find("game_music_off")?.transform;
 	}
 
 	void find_game_sound_off () {
-		game_sound_off = GameObject.Find("game_sound_off").transform;
+		game_sound_off = GameObject.Find("game_sound_off")?.transform;
 	}
 
 	// Update is called once per frame
@@ -162,7 +162,7 @@ public class game_functions : MonoBehaviour {
 				CONTROLS.mouse_set_taken(0);
 			}
 
-			if (! GAME_STATE.quit_game_question) {
+			else if (! GAME_STATE.quit_game_question) {
 				GAME_STATE.quit_game_question = true;
 			}
 		}

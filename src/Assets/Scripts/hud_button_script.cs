@@ -134,7 +134,7 @@ public class hud_button_script : MonoBehaviour {
 		float timer_base = 1f;
 
 		if (this_button_index == QUIT_BUTTON) {
-			if (GAME_STATE.quit_game_question || GAME_STATE.state(ROUND_OVER_SCREEN) || screen_fadeout_script.fading_in_or_out()) {
+			if (GAME_STATE.quit_game_question || GAME_STATE.state(GAME_STATE.SHOW_SCORE) || screen_fadeout_script.fading_in_or_out()) {
 				timer_base = -1f;
 			}
 		}

@@ -162,7 +162,7 @@ public class game_functions : MonoBehaviour {
 				CONTROLS.mouse_set_taken(0);
 			}
 
-			else if (! GAME_STATE.quit_game_question) {
+			else {
 				GAME_STATE.quit_game_question = true;
 			}
 		}

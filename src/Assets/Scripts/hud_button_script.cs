@@ -154,7 +154,7 @@ public class hud_button_script : MonoBehaviour {
 			}
 		}
 		if (this_button_index == ROUND_OVER_SCREEN) {
-			if (GAME_STATE.state(10) == false || GAME_STATE.quit_game_question == true) { // SHOW_ROUND_OVER_SCREEN
+			if (GAME_STATE.state(GAME_STATE.SHOW_SCORE) == false || GAME_STATE.quit_game_question == true) {
 				timer_base = -1f;
 			}
 		}

@@ -28,11 +28,11 @@ public class round_over_script : MonoBehaviour {
 	
 	void Update () {
 	
-		if (GAME_STATE.state(8)) {//NEXT_STONE_HAS_BEEN_THROWN
+		if (GAME_STATE.state(GAME_STATE.PHYSICS)) {
 			removing_stones = false;
 		}
 
-		if (GAME_STATE.state(9)) { //ROUND_OVER
+		if (GAME_STATE.state(GAME_STATE.GAME_OVER)) {
 			if (removing_stones == false) {
 				
 				for (int n = 0; n < 3; n++) {
@@ -48,14 +48,14 @@ public class round_over_script : MonoBehaviour {
 			} else {
 				timer -= Time.deltaTime;
 				if (timer < 0) {
-					GAME_STATE.set_game_state(10, "round over screen"); // SHOW_ROUND_OVER_SCREEN
+					GAME_STATE.set_game_state(GAME_STATE.SHOW_SCORE, "round over screen");
 					timer = FIRST_CHARACTER_DELAY;
 					sign_timer = 0;
 				}
 			}
 		}
 
-		if (GAME_STATE.state(10)) { // SHOW_ROUND_OVER_SCREEN
+		if (GAME_STATE.state(GAME_STATE.SHOW_SCORE)) {
 			
 			if (start_showing_text == false) {
 				start_showing_text = true;
@@ -125,7 +125,7 @@ public class round_over_script : MonoBehaviour {
 			if (sign_timer > SIGN_DELAY) {
 
 				GAME_STATE.quit_game_question = false;
-				screen_fadeout_script.fadeout( 3 ); // CHANGE_TO_MAIN_MENU
+				screen_fadeout_script.fadeout( screen_fadeout_script.ROUND_OVER );
 				CONTROLS.mouse_set_taken( 0 ); // TOUCH
 				
 			}

@@ -24,7 +24,7 @@ public class stones_left_script : MonoBehaviour {
 	void Update () {
 		int index = stone_updater.get_stone_to_throw();
 
-		if (GAME_STATE.state(8)) {
+		if (GAME_STATE.state(GAME_STATE.PHYSICS)) {
 			index ++;
 			circle.transform.position = new Vector3(1000f, 1000f, 0f);
 		}
@@ -46,7 +46,7 @@ public class stones_left_script : MonoBehaviour {
 				}
 			}
 			
-			if (GAME_STATE.state(8) == false) {
+			if (GAME_STATE.state(GAME_STATE.PHYSICS) == false) {
 				if (index < 18) {
 					
 					if (index % 2 == 0) {
@@ -75,7 +75,7 @@ public class stones_left_script : MonoBehaviour {
 				}
 			}
 
-			if (GAME_STATE.state(8) == false) {
+			if (GAME_STATE.state(GAME_STATE.PHYSICS) == false) {
 				if (index < 19) {
 					
 					if (index % 2 == 0) {

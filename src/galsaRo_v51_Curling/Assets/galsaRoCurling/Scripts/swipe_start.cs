@@ -111,7 +111,7 @@ public class swipe_start : MonoBehaviour
 		{
 			gui_camera = GameObject.Find("GUI Camera");
 		}
-		if (GAME_STATE.state(5))
+		if (GAME_STATE.state(GAME_STATE.STARTSWIPE))
 		{
 			DEBUGGER.print("swipe start. update()");
 			if (!stones)
@@ -136,7 +136,7 @@ public class swipe_start : MonoBehaviour
 					bot.move_ready = false;
 					need_to_check_is_it_bot_or_human = true;
 					stones.start_new_throw(bot.result_speed_x, bot.result_speed_y, bot.result_rotation);
-					GAME_STATE.set_game_state(7, "swipe_start: bot move ready");
+					GAME_STATE.set_game_state(GAME_STATE.PLAYER_THROWING, "swipe_start: bot move ready");
 				}
 				visible = false;
 			}
@@ -281,7 +281,7 @@ public class swipe_start : MonoBehaviour
 			if (recognize_path() && (double)swipe_timer < 1.2)
 			{
 				stones.start_new_throw(swipe_result_speed_x, swipe_result_speed_y, swipe_result_rotation);
-				GAME_STATE.set_game_state(7, "swipe_start: swipe ok");
+				GAME_STATE.set_game_state(GAME_STATE.PLAYER_THROWING, "swipe_start: swipe ok");
 			}
 		}
 		if (!CONTROLS.mouse_pressed(0))

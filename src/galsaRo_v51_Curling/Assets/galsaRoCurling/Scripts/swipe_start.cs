@@ -50,9 +50,9 @@ public class swipe_start : MonoBehaviour
 
 	private float gui_stone_speed;
 
-	private Vector2[] path = new Vector2[80];
+	private Vector2[] path = new Vector2[MAX_PATH_POINTS];
 
-	private float[] path_timer = new float[80];
+	private float[] path_timer = new float[MAX_PATH_POINTS];
 
 	private int path_length;
 
@@ -77,10 +77,8 @@ public class swipe_start : MonoBehaviour
 		move_timer = 0f;
 		visible = true;
 		swiping = false;
-		GameObject red_stone = GameObject.Find("ui_stone_red");
-		GameObject yellow_stone = GameObject.Find("ui_stone_yellow");
-		stone[0] = red_stone.transform;
-		stone[1] = yellow_stone.transform;
+		stone[0] = GameObject.Find("ui_stone_red").transform;
+		stone[1] = GameObject.Find("ui_stone_yellow").transform;
 		stone[0].FindChild("image_red").gameObject.SetActive(true);
 		stone[0].FindChild("image_yellow").gameObject.SetActive(false);
 		stone[1].FindChild("image_red").gameObject.SetActive(false);
@@ -181,7 +179,7 @@ public class swipe_start : MonoBehaviour
 	{
 		if (visible)
 		{
-			move_timer += Time.deltaTime / 0.2f;
+			move_timer += Time.deltaTime / HIDE_TIME;
 			if (move_timer > 1f)
 			{
 				move_timer = 1f;
@@ -189,25 +187,25 @@ public class swipe_start : MonoBehaviour
 		}
 		else
 		{
-			move_timer -= Time.deltaTime / 0.2f;
+			move_timer -= Time.deltaTime / HIDE_TIME;
 			if (move_timer < 0f)
 			{
 				move_timer = 0f;
 			}
 		}
-		base.transform.position = HIDE_POSITION + move_timer * (VISIBLE_POSITION - HIDE_POSITION);
+		transform.position = HIDE_POSITION + move_timer * (VISIBLE_POSITION - HIDE_POSITION);
 	}
 
 	private void calculate_mouse_position()
 	{
-		float scale = base.transform.localScale.x;
-		float position_x = base.transform.position.x;
-		float position_y = base.transform.position.y;
+		float scale = transform.localScale.x;
+		float position_x = transform.position.x;
+		float position_y = transform.position.y;
 		float camera_x = gui_camera.transform.position.x;
 		float camera_y = gui_camera.transform.position.y;
 		float orthographicSize = gui_camera.transform.camera.orthographicSize;
-		mouse_x = (Input.mousePosition.x * 2f - (float)Screen.width) / (float)Screen.height;
-		mouse_y = (Input.mousePosition.y * 2f - (float)Screen.height) / (float)Screen.height;
+		mouse_x = (Input.mousePosition.x * 2f - Screen.width) / Screen.height;
+		mouse_y = (Input.mousePosition.y * 2f - Screen.height) / Screen.height;
 		mouse_x = mouse_x * orthographicSize - camera_x;
 		mouse_y = mouse_y * orthographicSize - camera_y;
 		mouse_x = (mouse_x - position_x) * 2f / scale;
@@ -217,7 +215,7 @@ public class swipe_start : MonoBehaviour
 	private void check_if_swiping()
 	{
 		int active_stone = stone_updater.get_stone_to_throw() % 2;
-		graphics_scalar = (base.transform.localScale.x - 0.5f) * 0.45f;
+		graphics_scalar = (transform.localScale.x - 0.5f) * 0.45f;
 		stone[1 - active_stone].position = new Vector3(1000f, 1000f, 0f);
 		bool swipe_finished = false;
 		if (!swiping)
@@ -231,13 +229,11 @@ public class swipe_start : MonoBehaviour
 					empty_swiping_path();
 					add_to_swiping_path(new Vector2(mouse_x, mouse_y), swipe_timer);
 					swipe_start_x = mouse_x;
-					swipe_start_y = mouse_y - -0.7f;
+					swipe_start_y = mouse_y - GUI_STONE_START_Y;
 				}
 				else if (mouse_y > 0.9f)
 				{
-					GameObject main_camera = GameObject.Find("Main Camera");
-					game_camera_script camera_script = main_camera.GetComponent<game_camera_script>();
-					camera_script.start_previewing_track();
+					GameObject.Find("Main Camera").GetComponent<game_camera_script>().start_previewing_track();
 				}
 			}
 		}
@@ -266,7 +262,7 @@ public class swipe_start : MonoBehaviour
 				DEBUGGER.print("swipe start: request simulation");
 				bool recognized = recognize_path();
 				DEBUGGER.print("swipe start: request simulation->recognized");
-				if ((double)swipe_timer > 1.2)
+				if (swipe_timer > 1.2)
 				{
 					recognized = false;
 				}
@@ -278,7 +274,7 @@ public class swipe_start : MonoBehaviour
 		{
 			CONTROLS.mouse_set_taken(0);
 			swiping = false;
-			if (recognize_path() && (double)swipe_timer < 1.2)
+			if (recognize_path() && swipe_timer < 1.2)
 			{
 				stones.start_new_throw(swipe_result_speed_x, swipe_result_speed_y, swipe_result_rotation);
 				GAME_STATE.set_game_state(GAME_STATE.PLAYER_THROWING, "swipe_start: swipe ok");
@@ -288,14 +284,14 @@ public class swipe_start : MonoBehaviour
 		{
 			swiping = false;
 			empty_swiping_path();
-			gui_stone_target_x = 0f;
-			gui_stone_target_y = -0.7f;
+			gui_stone_target_x = GUI_STONE_START_X;
+			gui_stone_target_y = GUI_STONE_START_Y;
 			gui_stone_speed = 3f;
 		}
 		float blend = Mathf.Min(Time.deltaTime * gui_stone_speed, 0.5f);
 		gui_stone_position_x = (1f - blend) * gui_stone_position_x + blend * gui_stone_target_x;
 		gui_stone_position_y = (1f - blend) * gui_stone_position_y + blend * gui_stone_target_y;
-		stone[active_stone].position = base.transform.position + new Vector3(gui_stone_position_x * graphics_scalar, gui_stone_position_y * graphics_scalar, VISIBLE_POSITION.z - 1f);
+		stone[active_stone].position = transform.position + new Vector3(gui_stone_position_x * graphics_scalar, gui_stone_position_y * graphics_scalar, VISIBLE_POSITION.z - 1f);
 	}
 
 	private void add_to_swiping_path(Vector2 position, float timer)
@@ -310,7 +306,7 @@ public class swipe_start : MonoBehaviour
 		else
 		{
 			path_timer[path_length - 1] = timer;
-			if (path_length < 80 && Vector2.Distance(path[path_length - 1], position) > min_distance)
+			if (path_length < MAX_PATH_POINTS && Vector2.Distance(path[path_length - 1], position) > min_distance)
 			{
 				path[path_length] = position;
 				path_timer[path_length] = timer;
@@ -331,7 +327,7 @@ public class swipe_start : MonoBehaviour
 	private void empty_swiping_path()
 	{
 		path_length = 0;
-		for (int i = 0; i < 80; i++)
+		for (int i = 0; i < MAX_PATH_POINTS; i++)
 		{
 			path[i] = new Vector2(0f, 0f);
 		}
@@ -369,11 +365,11 @@ public class swipe_start : MonoBehaviour
 				direction_x += Mathf.Cos(angle);
 				direction_y += Mathf.Sin(angle);
 			}
-			direction_x = direction_x / (float)(sample_index + 3) / (path_timer[sample_index] - path_timer[1] + 0.03f);
-			direction_y = direction_y / (float)(sample_index + 3) / (path_timer[path_length - 1] * 0.3f + path_timer[sample_index] * 0.7f - path_timer[1] + 0.03f);
+			direction_x = direction_x / (sample_index + 3) / (path_timer[sample_index] - path_timer[1] + 0.03f);
+			direction_y = direction_y / (sample_index + 3) / (path_timer[path_length - 1] * 0.3f + path_timer[sample_index] * 0.7f - path_timer[1] + 0.03f);
 			float base_speed = 0.1f;
-			direction_x *= 0.011f * swipe_length;
-			direction_y *= 0f - 0.02f * swipe_length;
+			direction_x *= SPEED_COEFFICIENT_X * swipe_length;
+			direction_y *= -SPEED_COEFFICIENT_Y * swipe_length;
 			swipe_result_speed_x = direction_x;
 			swipe_result_speed_y = direction_y * 0.5f + base_speed * 0.5f;
 			if (direction_y < 0f)
@@ -383,9 +379,9 @@ public class swipe_start : MonoBehaviour
 			swipe_result_rotation = 0.0;
 			if (path_length > 4)
 			{
-				int first_index = (int)((float)path_length * 0.3f);
-				int middle_index = (int)((float)path_length * 0.6f);
-				int last_index = (int)((float)path_length * 0.8f);
+				int first_index = (int)(path_length * 0.3f);
+				int middle_index = (int)(path_length * 0.6f);
+				int last_index = (int)(path_length * 0.8f);
 				int end_index = path_length - 1;
 				double start_x = start.x;
 				double start_y = start.y;
@@ -397,27 +393,27 @@ public class swipe_start : MonoBehaviour
 				{
 					for (int j = first_index + 1; j <= middle_index; j++)
 					{
-						middle_x += (double)path[j].x;
-						middle_y += (double)path[j].y;
+						middle_x += path[j].x;
+						middle_y += path[j].y;
 					}
-					middle_x /= (double)(middle_index - first_index + 1);
-					middle_y /= (double)(middle_index - first_index + 1);
+					middle_x /= middle_index - first_index + 1;
+					middle_y /= middle_index - first_index + 1;
 				}
 				if (end_index > last_index)
 				{
 					for (int k = last_index + 1; k <= end_index; k++)
 					{
-						end_x += (double)path[k].x;
-						end_y += (double)path[k].y;
+						end_x += path[k].x;
+						end_y += path[k].y;
 					}
-					end_x /= (double)(end_index - last_index + 1);
-					end_y /= (double)(end_index - last_index + 1);
+					end_x /= end_index - last_index + 1;
+					end_y /= end_index - last_index + 1;
 				}
 				double start_angle = stone_math.get_absolute_angle(start_x, start_y, middle_x, middle_y) - 4.7123849999999994;
 				end_x -= middle_x;
 				end_y -= middle_y;
-				stone_math.rotate(ref end_x, ref end_y, 0.0 - start_angle);
-				swipe_result_rotation = 0.60000002384185791 * end_x;
+				stone_math.rotate(ref end_x, ref end_y, -start_angle);
+				swipe_result_rotation = ROTATION_COEFFICIENT * end_x;
 			}
 		}
 		return recognized;

@@ -20,7 +20,7 @@ public class HighlightUpdater : MonoBehaviour
 		
 		value += 0.8f;
 		
-		float angle = 1 - Mathf.Abs( value );
+		float scale = 1 - Mathf.Abs( value );
 		
 		if (!IS_LEFT)
 		{
@@ -30,6 +30,6 @@ public class HighlightUpdater : MonoBehaviour
 		{
 			transform.rotation = Quaternion.Euler(0,0,value*100);
 		}
-		transform.GetChild(0).localScale = Vector3.one*angle*SCALE_MUL;
+		transform.GetChild(0).localScale = Vector3.one*scale*SCALE_MUL;
 	}
 }

@@ -20,10 +20,8 @@ public class distance_sign_script : MonoBehaviour {
 
 	void find_signs () {
 		for (int n = 0; n < NUMBER_OF_DISTANCE_SIGNS; n++) {
-			string fx1 = "nearest_sign_text_" + n;
-			string fx2 = "second_sign_text_" + n;
-			nearest_sign[n] = GameObject.Find(fx1);
-			second_sign[n] = GameObject.Find(fx2);
+			nearest_sign[n] = GameObject.Find("nearest_sign_text_" + n);
+			second_sign[n] = GameObject.Find("second_sign_text_" + n);
 		}
 	}
 

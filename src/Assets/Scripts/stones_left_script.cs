@@ -12,10 +12,8 @@ public class stones_left_script : MonoBehaviour {
 
 	void find_signs () {
 		for (int n = 0; n < 4; n++) {
-			string fx1 = "stones_left_red_" + n;
-			string fx2 = "stones_left_yellow_" + n;
-			red[n] = GameObject.Find(fx1);
-			yellow[n] = GameObject.Find(fx2);
+			red[n] = GameObject.Find("stones_left_red_" + n);
+			yellow[n] = GameObject.Find("stones_left_yellow_" + n);
 		}
 
 		circle = GameObject.Find("next_stone_circle");

@@ -301,21 +301,18 @@ public class menu_functions : MonoBehaviour {
 			red_name.GetComponent<TextMesh>().text = bot.get_bot_name(GAME_STATE.options_redplayer);
 		}
 		if (red_acc.activeInHierarchy) {
-			var start_position = red_acc.transform.position;
 			var scale = red_acc.transform.localScale;
 			scale.x = 1.0f - 0.10f * bot.get_bot_accuracy(GAME_STATE.options_redplayer);
 			red_acc.transform.localScale = scale;
 		}
 		if (red_tact.activeInHierarchy) {
-			var start_position = red_tact.transform.position;
 			var scale = red_tact.transform.localScale;
-			scale.x = 1.0f - 0.10f * bot.get_bot_tactics(GAME_STATE.options_redplayer);;
+			scale.x = 1.0f - 0.10f * bot.get_bot_tactics(GAME_STATE.options_redplayer);
 			red_tact.transform.localScale = scale;
 		}
 		if (red_diff.activeInHierarchy) {
-			var start_position = red_diff.transform.position;
 			var scale = red_diff.transform.localScale;
-			scale.x = 1.0f - 0.10f * bot.get_bot_difficulty(GAME_STATE.options_redplayer);;
+			scale.x = 1.0f - 0.10f * bot.get_bot_difficulty(GAME_STATE.options_redplayer);
 			red_diff.transform.localScale = scale;
 		}
 
@@ -323,21 +320,18 @@ public class menu_functions : MonoBehaviour {
 			yellow_name.GetComponent<TextMesh>().text = bot.get_bot_name(GAME_STATE.options_yellowplayer);
 		}
 		if (yellow_acc.activeInHierarchy) {
-			var start_position = yellow_acc.transform.position;
 			var scale = yellow_acc.transform.localScale;
-			scale.x = 1.0f - 0.10f * bot.get_bot_accuracy(GAME_STATE.options_yellowplayer);;
+			scale.x = 1.0f - 0.10f * bot.get_bot_accuracy(GAME_STATE.options_yellowplayer);
 			yellow_acc.transform.localScale = scale;
 		}
 		if (yellow_tact.activeInHierarchy) {
-			var start_position = yellow_tact.transform.position;
 			var scale = yellow_tact.transform.localScale;
-			scale.x = 1.0f - 0.10f * bot.get_bot_tactics(GAME_STATE.options_yellowplayer);;
+			scale.x = 1.0f - 0.10f * bot.get_bot_tactics(GAME_STATE.options_yellowplayer);
 			yellow_tact.transform.localScale = scale;
 		}
 		if (yellow_diff.activeInHierarchy) {
-			var start_position = yellow_diff.transform.position;
 			var scale = yellow_diff.transform.localScale;
-			scale.x = 1.0f - 0.10f * bot.get_bot_difficulty(GAME_STATE.options_yellowplayer);;
+			scale.x = 1.0f - 0.10f * bot.get_bot_difficulty(GAME_STATE.options_yellowplayer);
 			yellow_diff.transform.localScale = scale;
 		}
 	}

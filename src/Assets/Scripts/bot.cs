@@ -265,9 +265,9 @@ public class bot : MonoBehaviour {
 				iterations = 100;				
 				//his/hers throw is very close to hitting the middle stone the opposite side
 				if ((iteration != 100) && (iteration % 20 == 0)) {
-					float r = ((float)UnityEngine.Random.value-0.5f)*0.05f;
+					float r = (UnityEngine.Random.value-0.5f)*0.05f;
 					result_speed_x = r;
-					result_speed_y = 0.1015+((float)UnityEngine.Random.value-0.5f)*0.03f;
+					result_speed_y = 0.1015+(UnityEngine.Random.value-0.5f)*0.03f;
 					result_rotation = -r*12;
 				}
 				if (iteration >= iterations){
@@ -344,22 +344,18 @@ public class bot : MonoBehaviour {
 				if (iteration == 0) {
 					stones.simulate_throw(1,0,0);
 					evaluate ();
-					int no = stones.number_of_own_stones;
-					int nop = stones.number_of_opponent_stones;
+					int number_of_opponent_stones = stones.number_of_opponent_stones;
 
-					double stone_radius = 0.40;
-					double double_stone_radius = stone_radius*2;
-
-					if (nop != 0) { // throw to the first random stone close to the center of the house
+					if (number_of_opponent_stones != 0) { // throw to the first random stone close to the center of the house
 						
 						// find the first stone that is close to the center of the house, amongst visible opponent stones
 						int c = 0;	
-						for (int i=1;i<nop;i++) {
+						for (int i=1;i<number_of_opponent_stones;i++) {
 							if ((System.Math.Abs(stones.opponent_y(i)) < 2.0)&&((System.Math.Abs(stones.opponent_y(c)) >= 2.0)||(stones.opponent_y(i)<stones.opponent_y(c))))
 								c = i;
 						}
 						
-						float r = ((float)UnityEngine.Random.value-0.5f)*0.05f;
+						float r = (UnityEngine.Random.value-0.5f)*0.05f;
 						result_speed_x = stones.opponent_x(c)*0.01+r;
 						result_speed_y = 0.15+stones.opponent_y(c)*0.01; // physics must be the same as in throwing stones
 						result_rotation = -r*60;
@@ -386,9 +382,9 @@ public class bot : MonoBehaviour {
 								result_rotation = -0.42;
 								break;
 						}
-						float r = ((float)UnityEngine.Random.value-0.5f)*0.003f;
+						float r = (UnityEngine.Random.value-0.5f)*0.003f;
 						result_speed_x += r;
-						result_speed_y += ((float)UnityEngine.Random.value-0.5f)*0.003f;
+						result_speed_y += (UnityEngine.Random.value-0.5f)*0.003f;
 						result_rotation -= r*4;
 					}
 				}

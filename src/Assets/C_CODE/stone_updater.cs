@@ -371,11 +371,11 @@ public class stone_updater : MonoBehaviour {
         //first stone:
         if (GAME_STATE.red_starts())
         {
-            stone_to_throw = 10;
+            stone_to_throw = RED_STONE;
         }
         else
         {
-            stone_to_throw = 11;
+            stone_to_throw = YELLOW_STONE;
         }
 
         previous_stone_to_throw = stone_to_throw - 1;
@@ -480,7 +480,7 @@ public class stone_updater : MonoBehaviour {
         {
             speed = System.Math.Sqrt(speed_x[i] * speed_x[i] + speed_y[i] * speed_y[i]);
             if ( speed < STOP_SPEED && System.Math.Abs(rotation[i]) < STOP_ROTATION &&
-                y[i] < -5 && y[i] > -18 && x[i] > -2.3 && x[i] < 2.3)
+                y[i] < -5 && y[i] > -18 && x[i] > -BOARD_LIMIT_X && x[i] < BOARD_LIMIT_X)
             {
                 in_the_game[i] = false;
                 speed_y[i] = 0;
@@ -527,13 +527,13 @@ public class stone_updater : MonoBehaviour {
                 angle[i] += 2 * PI;
             }
 
-            if (x[i] < -2.3)
+            if (x[i] < -BOARD_LIMIT_X)
             {
                 speed_x[i] = -0.01;
                 speed_y[i] = 0;        
                 in_the_game[i] = false;
             }
-            if (x[i] > 2.3)
+            if (x[i] > BOARD_LIMIT_X)
             {
                 speed_x[i] = 0.01;
                 speed_y[i] = 0;
@@ -1019,7 +1019,7 @@ public class stone_updater : MonoBehaviour {
         {
             speed = System.Math.Sqrt(speed_x2[i] * speed_x2[i] + speed_y2[i] * speed_y2[i]);
             if (speed < STOP_SPEED && System.Math.Abs(rotation2[i]) < STOP_ROTATION &&
-                y2[i] < -5 && y2[i] > -18 && x2[i] > -2.3 && x2[i] < 2.3)
+                y2[i] < -5 && y2[i] > -18 && x2[i] > -BOARD_LIMIT_X && x2[i] < BOARD_LIMIT_X)
             {
                 in_the_game2[i] = false;
                 speed_x2[i] = 0;
@@ -1049,13 +1049,13 @@ public class stone_updater : MonoBehaviour {
                 y2[i] += speed_y2[i] * SIMULATION_COEFFICIENT;
             }
 
-            if (x2[i] < -2.3)
+            if (x2[i] < -BOARD_LIMIT_X)
             {
                 speed_x2[i] = 0;
                 speed_y2[i] = 0;
                 in_the_game2[i] = false;
             }
-            if (x2[i] > 2.3)
+            if (x2[i] > BOARD_LIMIT_X)
             {
                 speed_x2[i] = 0;
                 speed_y2[i] = 0;

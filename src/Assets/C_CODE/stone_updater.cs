@@ -643,23 +643,23 @@ public class stone_updater : MonoBehaviour {
             {
                 //keep the camera inside board
 
-                double vastus_ykkonen_keskelle_menosta = 2.2;
+                double free_distance = 2.2;
 
-                double vastus = System.Math.Sqrt(x[max_speed_stone] * x[max_speed_stone] + y[max_speed_stone] * y[max_speed_stone]);
+                double distance = System.Math.Sqrt(x[max_speed_stone] * x[max_speed_stone] + y[max_speed_stone] * y[max_speed_stone]);
 
                 if (y[max_speed_stone] < -1f)
                 {
-                    vastus = 0;
+                    distance = 0;
                 }
 
-                if (vastus > vastus_ykkonen_keskelle_menosta)
+                if (distance > free_distance)
                 {
-                    double kerroin = vastus - vastus_ykkonen_keskelle_menosta + 1f;
+                    double coefficient = distance - free_distance + 1f;
 
-                    x_target *= 1f / (kerroin * kerroin);
-                    y_target *= 1f / (kerroin * kerroin);
+                    x_target *= 1f / (coefficient * coefficient);
+                    y_target *= 1f / (coefficient * coefficient);
 
-                    scale *= kerroin;
+                    scale *= coefficient;
                 }
 
                 //attach camera to target 

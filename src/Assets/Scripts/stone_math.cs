@@ -2,12 +2,6 @@ using System;
  
 public class stone_math : UnityEngine.MonoBehaviour
 {
-	private const double PI = 3.14159265358979323846;
-
-	private static double xx;
-	private static double yy;
-	private static double angle;
-	
 	void Start (){
 	}
 	
@@ -15,18 +9,18 @@ public class stone_math : UnityEngine.MonoBehaviour
 	}
 	
 	public static void rotate (ref double x, ref double y, double angle) {
-		xx = Math.Cos(angle)*x + Math.Sin(angle)*y;
-		yy = Math.Sin(angle)*-x + Math.Cos(angle)*y;
+		double xx = Math.Cos(angle)*x + Math.Sin(angle)*y;
+		double yy = Math.Sin(angle)*-x + Math.Cos(angle)*y;
 		x = xx;
 		y = yy;
 	}
 	
 	public static double get_absolute_angle (double start_x, double start_y, double target_x, double target_y) {
-		angle = Math.PI/2;
+		double angle = Math.PI/2;
 		if (target_x > start_x) {
 			angle = Math.Atan( (start_y-target_y)/(target_x-start_x) );
 		} else if (target_x < start_x) {
-			angle = Math.Atan ((start_y-target_y)/(target_x-start_x)) + PI;
+			angle = Math.Atan ((start_y-target_y)/(target_x-start_x)) + Math.PI;
 		} else if (target_y > start_y) {
 			angle = 270.0/180*Math.PI;
 		}

@@ -15,7 +15,7 @@ public class FlashScrip : MonoBehaviour
 	{
 		if (Time.fixedTime > deathTime)
 		{
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 }
@@ -68,16 +68,16 @@ public class MenuBackgroundAnim : MonoBehaviour
 		{
 			float x = 5f * (Random.value - 0.5f);
 			float y = 5f * Random.value;
-			GameObject flash0 = (GameObject)Object.Instantiate(flashPref, new Vector3(x, y, 9.99f), Quaternion.identity);
-			flash0.transform.parent = base.transform;
+			GameObject flash0 = (GameObject)Instantiate(flashPref, new Vector3(x, y, 9.99f), Quaternion.identity);
+			flash0.transform.parent = transform;
 			nextFlash0 = Time.fixedTime + 1f;
 		}
 		if (Time.fixedTime > nextFlash1)
 		{
 			float x2 = 5f * (Random.value - 0.5f);
 			float y2 = 5f * Random.value;
-			GameObject flash1 = (GameObject)Object.Instantiate(flashPref, new Vector3(x2, y2, 9.99f), Quaternion.identity);
-			flash1.transform.parent = base.transform;
+			GameObject flash1 = (GameObject)Instantiate(flashPref, new Vector3(x2, y2, 9.99f), Quaternion.identity);
+			flash1.transform.parent = transform;
 			nextFlash1 = Time.fixedTime + 0.9f;
 		}
 	}

@@ -12,7 +12,7 @@ public class swipe_visualization_script : MonoBehaviour
 
 	private void Start()
 	{
-		line_renderer = base.GetComponent<LineRenderer>();
+		line_renderer = GetComponent<LineRenderer>();
 		find_stones();
 		alpha = 0f;
 	}
@@ -36,11 +36,11 @@ public class swipe_visualization_script : MonoBehaviour
 		}
 		if (!GAME_STATE.options_smartpath)
 		{
-			base.transform.position = new Vector3(100f, 100f, 0f);
+			transform.position = new Vector3(100f, 100f, 0f);
 			return;
 		}
 		Debug.Log("drawing simulation. len=" + stones.swipe_simulation_length);
-		base.transform.position = new Vector3(0f, 0f, 0f);
+		transform.position = new Vector3(0f, 0f, 0f);
 		for (int i = 0; i <= stones.swipe_simulation_length; i++)
 		{
 			line_renderer.SetPosition(i, stones.swipe_simulation_point(i));

@@ -191,7 +191,7 @@ public class hud_button_script : MonoBehaviour {
 		float camera_size = gui_camera.camera.orthographicSize;
 
 		float x = 
-			(button_position.x * (1f - timer) + hide.x * timer) * ((float)screen_width / (float)screen_height) * camera_size +
+			(button_position.x * (1f - timer) + hide.x * timer) * (screen_width / screen_height) * camera_size +
 			-0.5f * transform.localScale.x * button_pivot.x + button_offset.x;
 
 		float y =
